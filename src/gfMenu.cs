@@ -25,7 +25,7 @@ public class gfMenu : MonoBehaviour
     public string gameAccountName;
 	public AudioSource[] snd;
 
-    string bannerServerURL = string.Empty;
+    public string bannerServerURL = string.Empty;
     string bannerAppURL = string.Empty;
 
 	[System.Serializable]
@@ -64,6 +64,7 @@ public class gfMenu : MonoBehaviour
 		SetLevelBtn ();
 		Time.timeScale = 1;
         btnStore.SetActive(false);
+        LoadBanner();
 	}
 	void Update()
 	{
