@@ -120,8 +120,8 @@ public class MissionTests
     [Fact]
     public void XpPanelBouncesAndFillsToTheXpWithinTen()
     {
-        Open(2);
-        Run("tap Missions SelectTracktor", "tap Missions SelectTransporter", "tap Missions SelectCombine", "wait 0.15");
+        Reach(2);
+        Run("wait 0.05");
         Assert.True(Find("XpPanel").transform.localScale.x > 1.1f);
         Run("wait 1.2");
         Assert.Equal(1, Find("XpPanel").transform.localScale.x, 2);
@@ -132,8 +132,7 @@ public class MissionTests
     [Fact]
     public void MessagesShowOneAtATimeForFourSeconds()
     {
-        Open(2);
-        Run("tap Missions SelectTracktor", "tap Missions SelectTransporter", "tap Missions SelectCombine", "wait 0.1");
+        Reach(2);
         Assert.Equal("MISSION 1 COMPLETED!", Label("MsgText"));
         Run("wait 4.2");
         Assert.Equal("MISSION 1 COMPLETED!", Label("MsgText"));
