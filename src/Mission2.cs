@@ -46,7 +46,7 @@ public class Mission2
             gMissions.Instance.player.xp += 4;
             gMissions.Instance.SetXp();
             gMissions.Instance.MSG("MISSION " + id.ToString() + " COMPLETED!");
-            gMissions.Instance.MSG("+" + moneyAdd.ToString() + "XP!");
+            gMissions.Instance.MSG("+4XP!");
             Debug.Log("mission 2 completed");
             // mission3 starts before this mission is marked completed and its marker is hidden.
             gMissions.Instance.mission3.Start();

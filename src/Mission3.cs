@@ -44,7 +44,7 @@ public class Mission3
             gMissions.Instance.player.xp += 7;
             gMissions.Instance.SetXp();
             gMissions.Instance.MSG("MISSION " + id.ToString() + " COMPLETED!");
-            gMissions.Instance.MSG("+" + moneyAdd.ToString() + "XP!");
+            gMissions.Instance.MSG("+7XP!");
             Debug.Log("mission 3 completed");
             completed = true;
             gMissions.Instance.mission4.Start();

@@ -13,7 +13,9 @@ public class WheelController : MonoBehaviour
 	void FixedUpdate()
 	{
 		// Only the x angle is copied, while the back axle copies the full rotation.
-		wheelFront.localRotation = Quaternion.Euler(wheelsF[0].localRotation.eulerAngles.x, 0, 0);
+		// Past a quarter turn the angles come back as (180 - x, y + 180, z + 180).
+		Vector3 e = wheelsF[0].localRotation.eulerAngles;
+		wheelFront.localRotation = Quaternion.Euler(e.z > 90 && e.z < 270 ? 180 - e.x : e.x, 0, 0);
 		wheelBack.rotation = wheelsB [0].rotation;
 		wheelFront.position = (wheelsF[0].position + wheelsF[1].position) / 2;
 		wheelBack.position = (wheelsB[0].position + wheelsB[1].position) / 2;

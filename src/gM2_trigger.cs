@@ -45,6 +45,7 @@ public class gM2_trigger : MonoBehaviour {
         // The panel opens only while mission 2 is running and not yet completed.
         if (gMissions.Instance.mission2.isStarted && coll.attachedRigidbody.tag == "Player" && !gMissions.Instance.mission2.completed)
         {
+            StopCoroutine("Hide");
             panelBUY_F1.SetActive(true);
             Show(true);
         }

@@ -62,7 +62,7 @@ public class Mission1
             gMissions.Instance.player.xp += 3;
             gMissions.Instance.SetXp();
             gMissions.Instance.MSG("MISSION " + id.ToString() + " COMPLETED!");
-            gMissions.Instance.MSG("+" + moneyAdd.ToString() + "XP!");
+            gMissions.Instance.MSG("+3XP!");
             Debug.Log("mission 1 completed");
             completed = true;
             // The next mission starts only after this one is marked completed.

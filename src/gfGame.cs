@@ -45,6 +45,8 @@ public class gfGame : MonoBehaviour
                 if (Advertisement.IsReady("video"))
                 {
                     Advertisement.Show("video");
+                    _adCanShowAd = false;
+                    _adTime = 0;
                 }
             }
         }

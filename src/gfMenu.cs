@@ -57,8 +57,8 @@ public class gfMenu : MonoBehaviour
     int no_ads;
     void Start()
 	{
-        BtnMainMenu();
 		LoadPlayerInfo ();
+        BtnMainMenu();
 		SetSndIcon ();
 		SetMoneyText ();
 		SetLevelBtn ();
@@ -102,6 +102,9 @@ public class gfMenu : MonoBehaviour
         {
             case ShowResult.Finished:
                 Debug.Log("The ad was successfully shown.");
+                playerInfo.money += addMoneys;
+                SetMoneyText();
+                SavePlayerInfo();
                 break;
             case ShowResult.Skipped:
                 Debug.Log("The ad was skipped before reaching the end.");
@@ -173,7 +176,7 @@ public class gfMenu : MonoBehaviour
 		PlayerPrefs.SetInt ("selectedLevel", playerInfo.selectedLevel);
 		for (int i = 0; i < levelNum; i++)
 		{
-			PlayerPrefs.GetInt ("lvl_" + i.ToString (), playerInfo.levels[i]);
+			PlayerPrefs.SetInt ("lvl_" + i.ToString (), playerInfo.levels[i]);
 		}
 		PlayerPrefs.Save ();
 	}
@@ -250,7 +253,8 @@ public class gfMenu : MonoBehaviour
 
 		WWW wwwBanId = new WWW (bannerServerURL + "config/" + gamePackageName + ".txt");
 		yield return wwwBanId;
-		string tmp_linkStr = wwwBanId.text;
+		string tmp_linkStr = new string(Array.FindAll(wwwBanId.text.ToCharArray(), char.IsDigit));
+		if (tmp_linkStr.Length == 0) yield break;
 
         bannerId = int.Parse(tmp_linkStr[UnityEngine.Random.Range(0,tmp_linkStr.Length)] + " ");
 
@@ -265,7 +269,7 @@ public class gfMenu : MonoBehaviour
 		WWW www= new WWW (bannerServerURL + "img/"+bannerId.ToString ()+".png");
 		yield return www;
 
-		uiBannerImg.sprite = Sprite.Create (www.texture,new Rect(0,0,www.texture.width,www.texture.height),new Vector2(www.texture.width/2,www.texture.height/2));
+		uiBannerImg.sprite = Sprite.Create (www.texture,new Rect(0,0,www.texture.width,www.texture.height),new Vector2(0.5f,0.5f));
 
         canvasBanner.enabled=true;
 	}
@@ -279,11 +283,7 @@ public class gfMenu : MonoBehaviour
 	public void BtnAddMoney()
 	{
         
-        if (ShowRewAd())
-        {
-            playerInfo.money += addMoneys;
-            SetMoneyText();
-        }
+        ShowRewAd();
 	}
 	public void BtnPlay()
 	{

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -53,9 +54,11 @@ public class MenuTests
 
         Run("tap Menu LevelOpenById 2", "wait 0.1");
         Assert.Equal(1, Application.loadedLevel);
+        Get<gfMenu>("Menu").playerInfo.levels[1] = 3;
         Run("tap Menu LevelOpenById 1", "wait 0.1");
         Assert.Equal(2, Application.loadedLevel);
         Assert.Equal(1, PlayerPrefs.GetInt("selectedLevel", 0));
+        Assert.Equal(3, PlayerPrefs.GetInt("lvl_1", 0));
     }
 
     [Fact]
@@ -89,6 +92,11 @@ public class MenuTests
         Assert.Contains("Ad shown: rewardedVideo", Run("tap Menu BtnAddMoney"));
         Assert.Equal("60", Label("Money"));
         Assert.Equal("60", Label("MoneyShadow"));
+        Assert.Equal(60, PlayerPrefs.GetInt("money", 0));
+
+        Environment.SetEnvironmentVariable("AD_RESULT", "Skipped");
+        Run("tap Menu BtnAddMoney");
+        Assert.Equal("60", Label("Money"));
     }
 
     [Fact]

@@ -137,7 +137,7 @@ public class MissionTests
         Run("wait 4.2");
         Assert.Equal("MISSION 1 COMPLETED!", Label("MsgText"));
         Run("wait 0.4");
-        Assert.Equal("+7XP!", Label("MsgText"));
+        Assert.Equal("+3XP!", Label("MsgText"));
         Run("wait 5");
         Assert.Equal("", Label("MsgText"));
         Assert.False(Get<UnityEngine.UI.Text>("MsgText").enabled);

@@ -15,6 +15,7 @@ static class Play
     public static string Open(int scene, params (string key, int value)[] saved)
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS", Path.GetTempFileName());
+        Environment.SetEnvironmentVariable("AD_RESULT", null);
         foreach (var (key, value) in saved) PlayerPrefs.SetInt(key, value);
         Program.Register();
         Program.quit = false;

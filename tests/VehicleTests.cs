@@ -51,6 +51,11 @@ public class VehicleTests
         Assert.True((Find("TractorAxleB").transform.localPosition - new Vector3(1, 0, -1.25f)).magnitude < 0.001f);
         Assert.Equal(30, Find("TractorAxleF").transform.localRotation.eulerAngles.x, 2);
         Assert.Equal(0, Find("TractorAxleF").transform.localRotation.eulerAngles.y, 2);
+
+        Find("TractorWheelFL").transform.localRotation = Quaternion.Euler(120, 20, 0);
+        Run("wait 0.02");
+        Vector3 up = Find("TractorAxleF").transform.localRotation * new Vector3(0, 1, 0);
+        Assert.True((up - Quaternion.Euler(120, 0, 0) * new Vector3(0, 1, 0)).magnitude < 0.001f);
     }
 
     [Fact]

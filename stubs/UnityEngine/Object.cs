@@ -114,7 +114,8 @@ namespace UnityEngine
     {
         internal bool awoken, started;
 
-        public void StartCoroutine(string methodName) => StartCoroutine((IEnumerator)SceneManager.Call(this, methodName));
+        public void StartCoroutine(string methodName) => SceneManager.StartRoutine(this, (IEnumerator)SceneManager.Call(this, methodName), methodName);
+        public void StopCoroutine(string methodName) => SceneManager.StopRoutines(this, methodName);
         public void StartCoroutine(IEnumerator routine) => SceneManager.StartRoutine(this, routine);
         public void Invoke(string methodName, float time) => SceneManager.invokes.Add((this, methodName, Time.time + time));
     }

@@ -24,6 +24,7 @@ namespace UnityEngine.SceneManagement
         {
             public MonoBehaviour owner;
             public IEnumerator body;
+            public string name;
             public int frame;
             public float wake;
         }
@@ -57,6 +58,7 @@ namespace UnityEngine.SceneManagement
             Each("Update");
             foreach (var r in routines.ToArray())
             {
+                if (!routines.Contains(r)) continue;
                 if (!Active(r.owner)) routines.Remove(r);
                 else if (r.frame < Time.frameCount && r.wake <= Time.time) Step(r);
             }
@@ -130,12 +132,14 @@ namespace UnityEngine.SceneManagement
         }
 
         /// <summary>Runs to the first yield now; yield null waits a frame, WaitForSeconds that much game time.</summary>
-        internal static void StartRoutine(MonoBehaviour owner, IEnumerator body)
+        internal static void StartRoutine(MonoBehaviour owner, IEnumerator body, string name = null)
         {
-            var r = new Routine { owner = owner, body = body };
+            var r = new Routine { owner = owner, body = body, name = name };
             routines.Add(r);
             Step(r);
         }
+
+        internal static void StopRoutines(MonoBehaviour owner, string name) => routines.RemoveAll(r => (object)r.owner == owner && r.name == name);
 
         static void Step(Routine r)
         {

@@ -39,7 +39,7 @@ namespace UnityEngine.Advertisements
         public Action<ShowResult> resultCallback;
     }
 
-    /// <summary>No ad service is reached: every ad is ready, is printed when shown and reports Finished.</summary>
+    /// <summary>No ad service is reached: every ad is ready, is printed when shown and reports Finished, or the result that the AD_RESULT setting names.</summary>
     public static class Advertisement
     {
         public static bool IsReady(string placementId) => true;
@@ -47,7 +47,7 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions options = null)
         {
             Console.WriteLine("Ad shown: " + placementId);
-            options?.resultCallback?.Invoke(ShowResult.Finished);
+            options?.resultCallback?.Invoke(Enum.TryParse(Environment.GetEnvironmentVariable("AD_RESULT"), out ShowResult result) ? result : ShowResult.Finished);
         }
     }
 }
