@@ -58,7 +58,6 @@ namespace UnityEngine.SceneManagement
             Each("Update");
             foreach (var r in routines.ToArray())
             {
-                if (!routines.Contains(r)) continue;
                 if (!Active(r.owner)) routines.Remove(r);
                 else if (r.frame < Time.frameCount && r.wake <= Time.time) Step(r);
             }
