@@ -76,20 +76,19 @@ public class gMissions : MonoBehaviour
     {
         for (float i = 0; i <= 1; i += Time.deltaTime)
         {
-            float a = xpImage.fillAmount;
-            xpImage.fillAmount = Mathf.Lerp(SetXpA(oldXp), SetXpA(player.xp), i);
-            float b = xpImage.fillAmount;
-            if(b<a) iTween.ShakeScale(XPPANEL,new Vector3(0.25f,0.25f,0),0.25f);
+            float oldFill = xpImage.fillAmount;
+            xpImage.fillAmount = Mathf.Lerp(XpFill(oldXp), XpFill(player.xp), i);
+            float newFill = xpImage.fillAmount;
+            if(newFill<oldFill) iTween.ShakeScale(XPPANEL,new Vector3(0.25f,0.25f,0),0.25f);
 
             yield return null;
         }
         oldXp = player.xp;
     }
 
-    float SetXpA(float xp)
+    float XpFill(float xp)
     {
-        float a = (xp % 10) / 10;
-        return a;
+        return (xp % 10) / 10;
     }
 
     void LoadPlayer()
@@ -229,7 +228,7 @@ public class gMissions : MonoBehaviour
 
     public int mm_missionId=1;
     bool mmScaler=true;
-    float ss;
+    float mmTime;
 
     public void MM_Show()
     {
@@ -264,9 +263,9 @@ public class gMissions : MonoBehaviour
     {
         if (mmScaler)
         {
-            ss += Time.deltaTime;
-            float qw = Mathf.Sin(ss * 15) * 0.075f + 1;
-            MM.transform.localScale = new Vector3(qw, qw, 1);
+            mmTime += Time.deltaTime;
+            float scale = Mathf.Sin(mmTime * 15) * 0.075f + 1;
+            MM.transform.localScale = new Vector3(scale, scale, 1);
         }
     }
     #endregion
