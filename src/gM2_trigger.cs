@@ -5,14 +5,14 @@ public class gM2_trigger : MonoBehaviour {
  
     public GameObject   panelBUY_F1;
     public Transform    cyl;
-    private float _c;
+    private float _time;
 
     void Update()
     {
-        _c += Time.deltaTime;
+        _time += Time.deltaTime;
         // Pulses the marker's x and z between 0.85 and 1.15, about 1.6 times a second.
-        float f = Mathf.Sin(_c * 10) * 0.15f + 1;
-        cyl.localScale = new Vector3(f, cyl.localScale.y, f);
+        float scale = Mathf.Sin(_time * 10) * 0.15f + 1;
+        cyl.localScale = new Vector3(scale, cyl.localScale.y, scale);
     }
 
     public void Show(bool res)

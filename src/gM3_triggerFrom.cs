@@ -4,13 +4,13 @@ public class gM3_triggerFrom : MonoBehaviour {
     
     public GameObject target;
     public Transform cyl;
-    private float _c;
+    private float _time;
 
     void Update()
     {
-        _c += Time.deltaTime;
-        float f = Mathf.Sin(_c * 10) * 0.15f + 1;
-        cyl.localScale = new Vector3(f, cyl.localScale.y, f);
+        _time += Time.deltaTime;
+        float scale = Mathf.Sin(_time * 10) * 0.15f + 1;
+        cyl.localScale = new Vector3(scale, cyl.localScale.y, scale);
     }
 
     void OnTriggerEnter(Collider coll)

@@ -17,7 +17,7 @@ public class Mission1
 
     bool t1, t2, t3;
 
-    float a;
+    float pulseTime;
 
     int moneyAdd = 7;
     public bool isStarted;
@@ -37,13 +37,13 @@ public class Mission1
     {
         if (!completed && isStarted)
         {
-            a += Time.deltaTime;
+            pulseTime += Time.deltaTime;
 
-            float f = Mathf.Sin(a * 12) * 0.15f + 1;
+            float scale = Mathf.Sin(pulseTime * 12) * 0.15f + 1;
 
-            if (!t1) gMissions.Instance.BTN_CAR1.transform.localScale = new Vector3(f, f, 1);
-            if (!t2) gMissions.Instance.BTN_CAR2.transform.localScale = new Vector3(f, f, 1);
-            if (!t3) gMissions.Instance.BTN_CAR3.transform.localScale = new Vector3(f, f, 1);
+            if (!t1) gMissions.Instance.BTN_CAR1.transform.localScale = new Vector3(scale, scale, 1);
+            if (!t2) gMissions.Instance.BTN_CAR2.transform.localScale = new Vector3(scale, scale, 1);
+            if (!t3) gMissions.Instance.BTN_CAR3.transform.localScale = new Vector3(scale, scale, 1);
 
             // Finish sets isStarted to false, so this block runs only once.
             if (t1 && t2 && t3)

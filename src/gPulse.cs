@@ -2,14 +2,14 @@ using UnityEngine;
 
 public class gPulse : MonoBehaviour
 {
-    float _a;
+    float _time;
     // Update is called once per frame
     void Update () 
     {
-        _a += Time.deltaTime;
-        float a=Mathf.Sin(_a*10);
-        a = 1 + a * 0.1f;
+        _time += Time.deltaTime;
+        float scale=Mathf.Sin(_time*10);
+        scale = 1 + scale * 0.1f;
 
-        transform.localScale = new Vector3(a, a, 1);
+        transform.localScale = new Vector3(scale, scale, 1);
 	}
 }

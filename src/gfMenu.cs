@@ -53,7 +53,7 @@ public class gfMenu : MonoBehaviour
     bool _adCanShowAd = true;
     bool _adCanShowRewAd = true;
 
-	float _t;
+	float _time;
     int no_ads;
     void Start()
 	{
@@ -68,7 +68,7 @@ public class gfMenu : MonoBehaviour
 	}
 	void Update()
 	{
-		_t += Time.deltaTime;
+		_time += Time.deltaTime;
 
 		_adFirst += Time.deltaTime;
 		if (_adFirst > 5) 
@@ -80,8 +80,8 @@ public class gfMenu : MonoBehaviour
 			}
 		}
 
-		float sa=1 + System.Math.Abs(Mathf.Sin (_t * 10) * 0.2f);
-		addMoneyBtn.localScale = new Vector3 (sa,sa,1); 
+		float scale=1 + System.Math.Abs(Mathf.Sin (_time * 10) * 0.2f);
+		addMoneyBtn.localScale = new Vector3 (scale,scale,1); 
 
         if (!_adCanShowRewAd) _adCanShowRewAd = true;
 
