@@ -16,9 +16,9 @@ public class gCameraFollow : MonoBehaviour {
 	
 	void Update ()
 	{  
-        // At a speed of 20, s is 0.2: height grows 20%, distance grows 4%, and the look point
+        // At a speed of 20, speedFactor is 0.2: height grows 20%, distance grows 4%, and the look point
         // drops from 2 to 1.2.
-        float s = rigbody.velocity.magnitude * 0.01f;
+        float speedFactor = rigbody.velocity.magnitude * 0.01f;
 
         var side = rigbody.velocity.normalized;
 
@@ -28,17 +28,17 @@ public class gCameraFollow : MonoBehaviour {
             side = follow.forward;
 
 
-        var toPos = follow.position + new Vector3(0,offset.y,0) * (1f + s*1f)
-           + side * offset.z * (1f + s/5f); 
+        var toPos = follow.position + new Vector3(0,offset.y,0) * (1f + speedFactor)
+           + side * offset.z * (1f + speedFactor/5f); 
 
         transform.position = Vector3.Lerp(transform.position, toPos, Time.deltaTime * 3.5f * _followForce);
 
         // LookAt only gives the target rotation; the rotation is then blended from the previous
         // one.
-        var toQ = transform.rotation;
-        transform.LookAt(follow.position +  new Vector3(0,2-s*4,0));
-        var toF = transform.rotation;
-        transform.rotation = Quaternion.Slerp(toQ, toF, _followForce * 3f * Time.deltaTime);
+        var fromRotation = transform.rotation;
+        transform.LookAt(follow.position +  new Vector3(0,2-speedFactor*4,0));
+        var toRotation = transform.rotation;
+        transform.rotation = Quaternion.Slerp(fromRotation, toRotation, _followForce * 3f * Time.deltaTime);
 	}
 
     private void Select(GameObject go)
