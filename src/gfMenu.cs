@@ -253,12 +253,12 @@ public class gfMenu : MonoBehaviour
 
 		WWW wwwBanId = new WWW (bannerServerURL + "config/" + gamePackageName + ".txt");
 		yield return wwwBanId;
-		string tmp_linkStr = new string(Array.FindAll(wwwBanId.text.ToCharArray(), char.IsDigit));
-		if (tmp_linkStr.Length == 0) yield break;
+		string bannerIds = new string(Array.FindAll(wwwBanId.text.ToCharArray(), char.IsDigit));
+		if (bannerIds.Length == 0) yield break;
 
-        bannerId = int.Parse(tmp_linkStr[UnityEngine.Random.Range(0,tmp_linkStr.Length)] + " ");
+        bannerId = int.Parse(bannerIds[UnityEngine.Random.Range(0,bannerIds.Length)].ToString());
 
-        Debug.Log (tmp_linkStr);
+        Debug.Log (bannerIds);
 
 		WWW wwwLinkId = new WWW (bannerServerURL + "link/" + bannerId.ToString () + ".txt");
 		yield return wwwLinkId;
@@ -310,10 +310,9 @@ public class gfMenu : MonoBehaviour
 			playerInfo.snd = 0;
 			PlayerPrefs.SetInt ("snd", 0);
 		}
-		int vol = playerInfo.snd;
 		foreach (AudioSource a in snd) 
 		{
-			a.volume = vol;
+			a.volume = playerInfo.snd;
 		}
 		SndPlay (0);
 		SetSndIcon ();
