@@ -14,8 +14,8 @@ public class WheelController : MonoBehaviour
 	{
 		// Only the x angle is copied, while the back axle copies the full rotation.
 		// Past a quarter turn the angles come back as (180 - x, y + 180, z + 180).
-		Vector3 e = wheelsF[0].localRotation.eulerAngles;
-		wheelFront.localRotation = Quaternion.Euler(e.z > 90 && e.z < 270 ? 180 - e.x : e.x, 0, 0);
+		Vector3 angles = wheelsF[0].localRotation.eulerAngles;
+		wheelFront.localRotation = Quaternion.Euler(angles.z > 90 && angles.z < 270 ? 180 - angles.x : angles.x, 0, 0);
 		wheelBack.rotation = wheelsB [0].rotation;
 		wheelFront.position = (wheelsF[0].position + wheelsF[1].position) / 2;
 		wheelBack.position = (wheelsB[0].position + wheelsB[1].position) / 2;

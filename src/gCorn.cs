@@ -18,7 +18,7 @@ public class gCorn : MonoBehaviour {
     void Update()
     {
         // Growth steps only every 40th frame and uses that frame's deltaTime. At 60 fps a step
-        // averages about 0.004, so reaching 0.5 takes about 120 steps, roughly 80 s.
+        // averages about 0.008, so reaching 0.5 takes about 60 steps, roughly 40 s.
         if (Time.frameCount % 40 == 0) 
         {
             if (!isFinished && size < maxSize && gMissions.Instance.mission4.isStarted)
